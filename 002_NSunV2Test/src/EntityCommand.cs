@@ -1,0 +1,116 @@
+using System;
+using NBearLite;
+
+namespace NSunV2Test
+{
+    /// <summary>
+    /// The en field is only used for the key-based and section-based deletes, which need an entity
+    /// instance to reach the table.
+    /// </summary>
+    public class EntityCommand
+    {
+        private UsEntity en = new UsEntity();
+        
+        public void Save(UsEntity us) {
+            us.Save();
+        }
+        public int SaveReturn(UsEntity us)
+        {
+            return us.SaveReturnIDEntity();
+        }
+        /// <summary>
+        /// Returns -1 when the insert fails, because the exception is swallowed after rollback and
+        /// one keeps its initial value.
+        /// </summary>
+        public int SaveReturnTran(UsEntity us)
+        {
+            int one=-1;
+            using (System.Data.Common.DbTransaction tran = us.GetDbTransaction())
+            {
+                try
+                {
+                    one=us.SaveReturnIDEntity(tran);
+                    // Commit only after the insert succeeds; any exception rolls back and is not
+                    // rethrown, so callers see no error.
+                    tran.Commit();
+                }
+                catch (System.Exception)
+                {
+                    tran.Rollback();
+                }
+            }
+            return one;
+        }
+        public void SaveTran(UsEntity us){
+            using (System.Data.Common.DbTransaction tran = us.GetDbTransaction())
+            {
+                try
+                {
+                    // Save is called without the transaction, so the commit and rollback here do
+                    // not cover this insert.
+                    us.Save();
+                    tran.Commit();
+                }
+                catch (System.Exception)
+                {
+                    tran.Rollback();
+                }
+            }
+        }
+        public void Update(UsEntity en, UpdateSqlSection updatesql) {
+            en.Update(updatesql);
+        }
+        public void UpdateTran(UsEntity en, UpdateSqlSection updatesql) {
+            // Runs the same update as Update, with no transaction involved.
+            en.Update(updatesql);
+        }
+        public void Delete(UsEntity en) {
+            en.Delete();
+        }
+        public void DeleteTran(UsEntity us)
+        {
+            using (System.Data.Common.DbTransaction tran = us.GetDbTransaction())
+            {
+                try
+                {
+                    us.Delete(tran);
+                    tran.Commit();
+                }
+                catch (System.Exception)
+                {
+                    tran.Rollback();
+                }
+            }
+        }
+        public void Delete(object obj) {
+            en.Delete(obj);
+        }
+        public void DeleteTran(object obj)
+        {
+
+            using (System.Data.Common.DbTransaction tran = en.GetDbTransaction())
+            {
+                try
+                {
+                    // Deleting by key inside the transaction created from the shared entity; a
+                    // failure rolls back silently.
+                    en.Delete(obj, tran);
+                    tran.Commit();
+                }
+                catch (System.Exception)
+                {
+                    tran.Rollback();
+                }
+            }
+        }
+        /// <summary>
+        /// Deletes every row whose key appears in the array.
+        /// </summary>
+        public void Delete(object[] obj) {
+            en.Delete(obj);
+        }
+        public void Delete(DeleteSqlSection delsql) {
+            en.Delete(delsql);
+        }
+    }
+}
