@@ -13,6 +13,7 @@ namespace NSunV2Test
           // Casting a float to int truncates toward zero, so 123.589f prints 123.
           float cc = 123.589f;
           Console.WriteLine((int)cc);
+          NSunV2();
         }
 
         /// <summary>
