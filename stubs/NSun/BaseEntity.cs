@@ -64,7 +64,8 @@ namespace NSun
         /// </summary>
         public void Update(UpdateSqlSection updatesql)
         {
-            PropertyInfo[] columns = Columns.Where(p => p != Key).ToArray();
+            PropertyInfo key = Key;
+            PropertyInfo[] columns = Columns.Where(p => p != key).ToArray();
             Execute(null, cmd =>
             {
                 foreach (PropertyInfo p in columns)
