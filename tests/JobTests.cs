@@ -80,6 +80,8 @@ namespace NSunV2Test.Tests
 
             string pass = Unique();
             Assert.Equal(-1, command.SaveReturnTran(Us(new string('x', 51), pass)));
+            Assert.ThrowsAny<Exception>(() => command.SaveTran(Us(new string('x', 51), pass)));
+            Assert.ThrowsAny<Exception>(() => new NSunV2SampleForms.EntityCommand().SaveTran(new NSunV2SampleForms.UsEntity { Name = new string('x', 51), Pass = pass }));
             Assert.Empty(select.GetList(new SelectSqlSection(UsEntity.__pass == pass)));
         }
 

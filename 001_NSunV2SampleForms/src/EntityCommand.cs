@@ -44,12 +44,13 @@ namespace NSunV2SampleForms
 			{
 				try
 				{
-					us.Save();
+					us.SaveReturnIDEntity(tran);
 					tran.Commit();
 				}
 				catch (Exception)
 				{
 					tran.Rollback();
+					throw;
 				}
 			}
 		}
@@ -81,6 +82,7 @@ namespace NSunV2SampleForms
 				catch (Exception)
 				{
 					tran.Rollback();
+					throw;
 				}
 			}
 		}
@@ -102,6 +104,7 @@ namespace NSunV2SampleForms
 				catch (Exception)
 				{
 					tran.Rollback();
+					throw;
 				}
 			}
 		}

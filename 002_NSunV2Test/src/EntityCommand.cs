@@ -46,14 +46,13 @@ namespace NSunV2Test
             {
                 try
                 {
-                    // Save is called without the transaction, so the commit and rollback here do
-                    // not cover this insert.
-                    us.Save();
+                    us.SaveReturnIDEntity(tran);
                     tran.Commit();
                 }
                 catch (System.Exception)
                 {
                     tran.Rollback();
+                    throw;
                 }
             }
         }
@@ -79,6 +78,7 @@ namespace NSunV2Test
                 catch (System.Exception)
                 {
                     tran.Rollback();
+                    throw;
                 }
             }
         }
@@ -93,13 +93,14 @@ namespace NSunV2Test
                 try
                 {
                     // Deleting by key inside the transaction created from the shared entity; a
-                    // failure rolls back silently.
+                    // failure rolls back and is rethrown.
                     en.Delete(obj, tran);
                     tran.Commit();
                 }
                 catch (System.Exception)
                 {
                     tran.Rollback();
+                    throw;
                 }
             }
         }
