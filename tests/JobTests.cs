@@ -79,9 +79,10 @@ namespace NSunV2Test.Tests
             Assert.True(tranId > id);
 
             string pass = Unique();
-            Assert.Equal(-1, command.SaveReturnTran(Us(new string('x', 51), pass)));
-            Assert.ThrowsAny<Exception>(() => command.SaveTran(Us(new string('x', 51), pass)));
-            Assert.ThrowsAny<Exception>(() => new NSunV2SampleForms.EntityCommand().SaveTran(new NSunV2SampleForms.UsEntity { Name = new string('x', 51), Pass = pass }));
+            string tooLong = new string('x', 51);
+            Assert.Equal(-1, command.SaveReturnTran(Us(tooLong, pass)));
+            Assert.ThrowsAny<Exception>(() => command.SaveTran(Us(tooLong, pass)));
+            Assert.ThrowsAny<Exception>(() => new NSunV2SampleForms.EntityCommand().SaveTran(new NSunV2SampleForms.UsEntity { Name = tooLong, Pass = pass }));
             Assert.Empty(select.GetList(new SelectSqlSection(UsEntity.__pass == pass)));
         }
 
