@@ -1,4 +1,5 @@
 using System;
+using System.Data.Common;
 using NBearLite;
 
 namespace NSunV2Test
@@ -25,7 +26,7 @@ namespace NSunV2Test
         public int SaveReturnTran(UsEntity us)
         {
             int one=-1;
-            using (System.Data.Common.DbTransaction tran = us.GetDbTransaction())
+            using (DbTransaction tran = us.GetDbTransaction())
             {
                 try
                 {
@@ -34,7 +35,7 @@ namespace NSunV2Test
                     // rethrown, so callers see no error.
                     tran.Commit();
                 }
-                catch (System.Exception)
+                catch (Exception)
                 {
                     tran.Rollback();
                 }
@@ -42,14 +43,14 @@ namespace NSunV2Test
             return one;
         }
         public void SaveTran(UsEntity us){
-            using (System.Data.Common.DbTransaction tran = us.GetDbTransaction())
+            using (DbTransaction tran = us.GetDbTransaction())
             {
                 try
                 {
                     us.SaveReturnIDEntity(tran);
                     tran.Commit();
                 }
-                catch (System.Exception)
+                catch (Exception)
                 {
                     tran.Rollback();
                     throw;
@@ -68,14 +69,14 @@ namespace NSunV2Test
         }
         public void DeleteTran(UsEntity us)
         {
-            using (System.Data.Common.DbTransaction tran = us.GetDbTransaction())
+            using (DbTransaction tran = us.GetDbTransaction())
             {
                 try
                 {
                     us.Delete(tran);
                     tran.Commit();
                 }
-                catch (System.Exception)
+                catch (Exception)
                 {
                     tran.Rollback();
                     throw;
@@ -88,7 +89,7 @@ namespace NSunV2Test
         public void DeleteTran(object obj)
         {
 
-            using (System.Data.Common.DbTransaction tran = en.GetDbTransaction())
+            using (DbTransaction tran = en.GetDbTransaction())
             {
                 try
                 {
@@ -97,7 +98,7 @@ namespace NSunV2Test
                     en.Delete(obj, tran);
                     tran.Commit();
                 }
-                catch (System.Exception)
+                catch (Exception)
                 {
                     tran.Rollback();
                     throw;
