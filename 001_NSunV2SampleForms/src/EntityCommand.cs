@@ -22,12 +22,12 @@ namespace NSunV2SampleForms
 		}
 		public int SaveReturnTran(UsEntity us)
 		{
-			int i = -1;
+			int id = -1;
 			using (DbTransaction tran = us.GetDbTransaction())
 			{
 				try
 				{
-					i = us.SaveReturnIDEntity(tran);
+					id = us.SaveReturnIDEntity(tran);
 					tran.Commit();
 				}
 				catch (Exception)
@@ -35,7 +35,7 @@ namespace NSunV2SampleForms
 					tran.Rollback();
 				}
 			}
-			return i;
+			return id;
 		}
 
 		public void SaveTran(UsEntity us)

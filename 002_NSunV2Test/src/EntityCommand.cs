@@ -21,16 +21,16 @@ namespace NSunV2Test
         }
         /// <summary>
         /// Returns -1 when the insert fails, because the exception is swallowed after rollback and
-        /// one keeps its initial value.
+        /// id keeps its initial value.
         /// </summary>
         public int SaveReturnTran(UsEntity us)
         {
-            int one=-1;
+            int id=-1;
             using (DbTransaction tran = us.GetDbTransaction())
             {
                 try
                 {
-                    one=us.SaveReturnIDEntity(tran);
+                    id=us.SaveReturnIDEntity(tran);
                     // Commit only after the insert succeeds; any exception rolls back and is not
                     // rethrown, so callers see no error.
                     tran.Commit();
@@ -40,7 +40,7 @@ namespace NSunV2Test
                     tran.Rollback();
                 }
             }
-            return one;
+            return id;
         }
         public void SaveTran(UsEntity us){
             using (DbTransaction tran = us.GetDbTransaction())
