@@ -40,8 +40,7 @@ namespace NSunV2Test
         {
             XmlSerializer xmlse = new XmlSerializer(type);
             StringReader strR = new StringReader(xml);
-            object o = xmlse.Deserialize(strR);
-            return o;
+            return xmlse.Deserialize(strR);
         }
     }
 }
