@@ -102,9 +102,6 @@ namespace NSunV2Test
             // Adding Id to Name as a string concatenates them with no separator, and en is null if
             // no row matched.
             Console.WriteLine(en.Id+en.Name+en.Pass);
-            return;
-         
-
         }
 
     }
